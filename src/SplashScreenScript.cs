@@ -29,6 +29,11 @@ public class SplashScreenScript : MonoBehaviour
         InitStrings();
     }
 
+    void Start()
+    {
+        StartCoroutine(LoadGameScene());
+    }
+
     private void InitStrings()
     {
         firstQuarter.Add("FIRST_1".GetTextWithProperLanguage());
