@@ -1,0 +1,9 @@
+public enum BonusTypeEnum
+{
+	shield,
+	blast,
+	energize,
+	frost,
+	magnet,
+	timer
+}

@@ -1,0 +1,5 @@
+public enum CollectableTypeEnum
+{
+	Bonus,
+	Spark
+}

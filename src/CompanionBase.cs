@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CompanionBase : MonoBehaviour
+{
+	public CompanionTypeEnum companionType;
+}

@@ -1,0 +1,5 @@
+// The screens that show a leaderboard.
+public enum LeaderboardUIType
+{
+    endgame
+}

@@ -1,0 +1,8 @@
+public enum ScoreActionEnum
+{
+	InitGame,
+	CollectedSpark,
+	MissedSpark,
+	CollectedBonus,
+	MissedBonus
+}

@@ -1,0 +1,5 @@
+public enum StageTypeEnum
+{
+	SurvivalStage,
+	BonusStage
+}

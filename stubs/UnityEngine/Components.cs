@@ -1,0 +1,151 @@
+// Stand-in for the Unity engine (the game's engine, not available here): renderers, physics, animation, audio, camera.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine;
+
+// bounds: centre = transform position + offset, size as the host set it.
+public class Renderer : Component
+{
+    public bool enabled = true;
+    Vector3 _offset, _size;
+
+    public Bounds bounds
+    {
+        get => new Bounds(transform.position + _offset, _size);
+        set { _offset = value.center - transform.position; _size = value.size; }
+    }
+}
+
+public class MeshRenderer : Renderer { }
+
+public class LineRenderer : Renderer
+{
+    List<Vector3> _points = new();
+
+    public int positionCount => _points.Count;
+    public Vector3 GetPosition(int index) => _points[index];
+    public void SetPosition(int index, Vector3 position) => _points[index] = position;
+
+    public void SetVertexCount(int count)
+    {
+        if (count < _points.Count) _points.RemoveRange(count, _points.Count - count);
+        while (_points.Count < count) _points.Add(Vector3.zero);
+    }
+}
+
+public static class Physics
+{
+    public static Vector3 gravity = new(0, -9.81f, 0);
+}
+
+public class Rigidbody : Component
+{
+    public Vector3 velocity, angularVelocity;
+    public float drag, mass = 1;
+    public bool useGravity = true, isKinematic;
+    Vector3 _force;
+    bool _sleeping;
+
+    public void AddForce(Vector3 force) { _force += force; _sleeping = false; }
+    public void WakeUp() => _sleeping = false;
+    public void Sleep() => _sleeping = true;
+
+    internal void Step(float dt)
+    {
+        var force = _force;
+        _force = Vector3.zero;
+        if (isKinematic || _sleeping) return;
+        velocity += force / mass * dt;
+        if (useGravity) velocity += Physics.gravity * dt;
+        velocity *= Mathf.Max(0, 1 - drag * dt);
+        transform.position += velocity * dt;
+    }
+}
+
+public class Collider : Component
+{
+    public bool isTrigger;
+    public virtual Bounds bounds => new(transform.position, Vector3.zero);
+}
+
+public class BoxCollider : Collider
+{
+    public Vector3 size = Vector3.one;
+    public override Bounds bounds => new(transform.position, size);
+}
+
+public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
+public class AnimationClip : Object
+{
+    public float length;
+}
+
+// A clip plays for its length, or for ever with WrapMode.Loop.
+public class Animation : Behaviour
+{
+    Dictionary<string, AnimationClip> _clips = new();
+    string _playing;
+    float _elapsed;
+    public WrapMode wrapMode;
+
+    public bool isPlaying => _playing != null;
+    public bool IsPlaying(string name) => _playing == name;
+    public void AddClip(AnimationClip clip, string newName) => _clips[newName] = clip;
+
+    public bool Play(string animation)
+    {
+        if (!_clips.ContainsKey(animation))
+        {
+            Debug.LogWarning("The animation state " + animation + " could not be found!");
+            return false;
+        }
+        _playing = animation;
+        _elapsed = 0;
+        return true;
+    }
+
+    internal void Step(float dt)
+    {
+        if (_playing != null && wrapMode != WrapMode.Loop && (_elapsed += dt) >= _clips[_playing].length - 1e-5f) _playing = null;
+    }
+}
+
+public class AudioClip : Object { }
+
+public class AudioSource : Behaviour
+{
+    public AudioClip clip;
+    public bool isPlaying { get; private set; }
+    public void Play() => isPlaying = true;
+    public void Stop() => isPlaying = false;
+}
+
+public class ParticleSystem : Component
+{
+    public bool isPlaying { get; private set; }
+    public void Play() => isPlaying = true;
+    public void Stop() => isPlaying = false;
+}
+
+// Orthographic view centred on the camera: orthographicSize is half the view height in world units.
+public class Camera : Behaviour
+{
+    public bool orthographic;
+    public float orthographicSize = 5;
+    public float aspect => (float)Screen.width / Screen.height;
+    public static Camera main => UnityPlayer.comps.OfType<Camera>().FirstOrDefault(c => c.enabled && c.Alive && c.CompareTag("MainCamera"));
+
+    public Vector3 ScreenToWorldPoint(Vector3 p)
+    {
+        var c = transform.position;
+        return new(c.x + (p.x / Screen.width * 2 - 1) * orthographicSize * aspect, c.y + (p.y / Screen.height * 2 - 1) * orthographicSize, c.z + p.z);
+    }
+
+    public Vector3 WorldToScreenPoint(Vector3 p)
+    {
+        var c = transform.position;
+        return new(((p.x - c.x) / (orthographicSize * aspect) + 1) / 2 * Screen.width, ((p.y - c.y) / orthographicSize + 1) / 2 * Screen.height, p.z - c.z);
+    }
+}

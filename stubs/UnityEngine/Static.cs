@@ -1,0 +1,171 @@
+// Stand-in for the Unity engine (the game's engine, not available here): Screen, Time, Input, Debug, PlayerPrefs, Resources, Application, WWW.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+
+namespace UnityEngine;
+
+public static class Screen
+{
+    public static int width = 640, height = 960;
+}
+
+public static class Time
+{
+    public static float fixedDeltaTime = 0.02f, timeScale = 1;
+    public static float deltaTime => UnityPlayer.FrameTime * timeScale;
+    public static float time => (float)UnityPlayer.time;
+}
+
+public static class Input
+{
+    internal static int phase; // 1: button 0 went down this frame, 2: it went up
+    public static Vector3 mousePosition { get; internal set; }
+    public static bool GetMouseButtonDown(int button) => button == 0 && phase == 1;
+    public static bool GetMouseButton(int button) => button == 0 && phase == 1;
+    public static bool GetMouseButtonUp(int button) => button == 0 && phase == 2;
+}
+
+public static class Debug
+{
+    public static void Log(object message) => Console.WriteLine(message);
+    public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
+    public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+    public static void Break() { } // pauses the editor only; a player goes on
+}
+
+public static class PlayerPrefs
+{
+    static readonly Dictionary<string, object> _prefs = new();
+
+    public static int GetInt(string key, int defaultValue = 0) => _prefs.GetValueOrDefault(key) is int v ? v : defaultValue;
+    public static float GetFloat(string key, float defaultValue = 0) => _prefs.GetValueOrDefault(key) is float v ? v : defaultValue;
+    public static string GetString(string key, string defaultValue = "") => _prefs.GetValueOrDefault(key) as string ?? defaultValue;
+    public static void SetInt(string key, int value) => _prefs[key] = value;
+    public static void SetFloat(string key, float value) => _prefs[key] = value;
+    public static void SetString(string key, string value) => _prefs[key] = value;
+    public static bool HasKey(string key) => _prefs.ContainsKey(key);
+    public static void DeleteKey(string key) => _prefs.Remove(key);
+    public static void DeleteAll() => _prefs.Clear();
+    public static void Save() { } // kept in memory: nothing to write
+}
+
+public class TextAsset : Object
+{
+    public string text { get; internal set; }
+    public override string ToString() => text;
+}
+
+// A TextAsset is the file Resources/<path>.xml or .txt beside the program; a GameObject is a prefab the host registered.
+public static class Resources
+{
+    public static Object Load(string path) => Load(path, typeof(Object));
+
+    public static Object Load(string path, Type type)
+    {
+        if (UnityPlayer.prefabs.TryGetValue(path, out var prefab)) return As(prefab, type);
+        if (type.IsAssignableFrom(typeof(TextAsset)))
+            foreach (var ext in new[] { ".xml", ".txt" })
+            {
+                var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+                if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+            }
+        return null;
+    }
+
+    public static Object[] LoadAll(string path, Type type) =>
+        UnityPlayer.prefabs.Where(p => p.Key.Substring(0, Math.Max(0, p.Key.LastIndexOf('/'))) == path.TrimEnd('/'))
+            .OrderBy(p => p.Value.name, StringComparer.Ordinal).Select(p => As(p.Value, type)).Where(o => o != null).ToArray();
+
+    public static AsyncOperation UnloadUnusedAssets()
+    {
+        GC.Collect();
+        return new AsyncOperation { isDone = true, progress = 1 };
+    }
+
+    static Object As(GameObject prefab, Type type) =>
+        typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : type.IsInstanceOfType(prefab) ? prefab : null;
+}
+
+public enum SystemLanguage
+{
+    Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
+    Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
+    Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
+    Ukrainian, Vietnamese, Unknown
+}
+
+public static class Application
+{
+    static readonly string _root = Path.Combine(Path.GetTempPath(), "UnityPlayer");
+
+    public static string dataPath { get; internal set; } = Path.Combine(_root, "Data");
+    public static string streamingAssetsPath => dataPath + "/StreamingAssets";
+    public static string persistentDataPath { get; internal set; } = Directory.CreateDirectory(Path.Combine(_root, "Persistent")).FullName;
+    public static int loadedLevel { get; internal set; } = -1;
+
+    // From the machine's culture ("Turkish (Türkiye)" gives Turkish); English when unknown.
+    public static SystemLanguage systemLanguage =>
+        Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0], out SystemLanguage l) ? l : SystemLanguage.English;
+
+    // Called during a frame, the level is loaded at the end of that frame.
+    public static void LoadLevel(int index)
+    {
+        if (UnityPlayer.inFrame) UnityPlayer.pending = new AsyncOperation { level = index };
+        else UnityPlayer.Load(index);
+    }
+
+    public static AsyncOperation LoadLevelAsync(int index)
+    {
+        var op = new AsyncOperation { level = index };
+        UnityPlayer.loads.Add(op);
+        return op;
+    }
+
+    public static void Quit()
+    {
+        foreach (var b in UnityPlayer.comps.OfType<MonoBehaviour>().ToList())
+            if (b.Alive) UnityPlayer.Send(b, "OnApplicationQuit");
+    }
+}
+
+public class AsyncOperation : YieldInstruction
+{
+    internal int level, frames;
+    public float progress { get; internal set; }
+    public bool isDone { get; internal set; }
+    public bool allowSceneActivation = true;
+}
+
+// file:// is read at once; http(s) in the background (here, without a network, it ends in an error).
+public class WWW
+{
+    static readonly HttpClient _http = new() { Timeout = TimeSpan.FromSeconds(5) };
+    volatile bool _done;
+
+    public bool isDone => _done;
+    public string error { get; private set; }
+    public byte[] bytes { get; private set; } = [];
+    public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
+
+    public WWW(string url)
+    {
+        if (url.StartsWith("file://")) Fetch(() => File.ReadAllBytes(url.Substring(7)));
+        else System.Threading.Tasks.Task.Run(() => Fetch(() => _http.GetByteArrayAsync(url).Result));
+    }
+
+    void Fetch(Func<byte[]> read)
+    {
+        try { bytes = read(); }
+        catch (Exception e) { error = e.GetBaseException().Message; }
+        _done = true;
+    }
+}
+
+public class TouchScreenKeyboard { }
+
+public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
