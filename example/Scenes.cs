@@ -246,8 +246,9 @@ public static class Scenes
         Obj("Star", star, -1, 0).AddComponent<tk2dSprite>();
         foreach (string name in new[] { "MissionBadge", "AllTimeBest", "SSPlane", "JellyPromoteGameOver" })
             Obj("Sprite", Element<UIElement>(gameOver, name, "UIElement", 0, 0, below).gameObject).AddComponent<tk2dSprite>();
-        Button(gameOver, "GCButton", "UIButtonSmall", -2.5f, 1);
-        Button(gameOver, "FBConnectButton", "UIButtonSmall", 2.5f, 1);
+        // The leaderboard's buttons fade in and out: each shows a sprite.
+        Obj("Sprite", Button(gameOver, "GCButton", "UIButtonSmall", -2.5f, 1).gameObject).AddComponent<tk2dSprite>();
+        Obj("Sprite", Button(gameOver, "FBConnectButton", "UIButtonSmall", 2.5f, 1).gameObject).AddComponent<tk2dSprite>();
         Button(gameOver, "ButtonReplay", "UIButtonBig", 0, -3, below);
         Button(gameOver, "ButtonHome", "UIButtonSmall", -2, -3, below);
         Button(gameOver, "ButtonShoppe", "UIButtonSmall", 2, -3, below);

@@ -173,7 +173,7 @@ public class GameOverProgressScript : MonoBehaviour {
 		
         StartCoroutine(Accessor.UIElementManagerScript.MoveUIElement(UIElementEnum.JellyPromoteGameOver, ButtonMovePos.OriginalPos));
 		// Only the shop button's move is awaited; the others run alongside it.
-		yield return (StartCoroutine(Accessor.UIElementManagerScript.MoveUIElement(UIElementEnum.ButtonShoppe, ButtonMovePos.OriginalPos, (result) => { _gameOverProgressTask = result; })));
+		yield return (StartCoroutine(Accessor.UIElementManagerScript.MoveUIElement(UIElementEnum.ButtonShoppe, ButtonMovePos.OriginalPos, (result) => { _gameOverProgressTask = result; }, true)));
 	}
 	
 	IEnumerator MoveScreenShotStep()
@@ -290,8 +290,13 @@ public class GameOverProgressScript : MonoBehaviour {
 						_gameOverProgressTask2.Stop();
 					}
 					
+					if(_gameOverProgressTask3 != null)
+					{
+						_gameOverProgressTask3.Stop();
+					}
+					
 					// The step-specific skip runs only when a main task is set. A tap with no task
-					// set stops only task2.
+					// set stops only task2 and task3.
 					if(_gameOverProgressTask != null)
 					{
 						_gameOverProgressTask.Stop();

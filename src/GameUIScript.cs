@@ -20,7 +20,7 @@ public class GameUIScript : MonoBehaviour
 
     public void CheckBestText()
     {
-        bestText.SetAndCommitText(Accessor.UserScript.highScore.ToString());
+        bestText.SetAndCommitText(Mathf.Max(Accessor.UserScript.highScore, Accessor.PlayerScript.GetScore()).ToString());
     }
 
     // Counts the store items whose (numeric) price the saved sparks plus this round's cover.

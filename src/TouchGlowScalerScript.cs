@@ -33,9 +33,9 @@ public class TouchGlowScalerScript : MonoBehaviour
 			_deltaTime += _step * Time.deltaTime;
 		}
 		float scale = Mathf.Lerp (curMaxGlowScale, minGlowScale, _deltaTime);
-		if (scale >= minGlowScale) {
-			transform.localScale = new Vector3 (scale, scale, scale);
-		} else {
+		transform.localScale = new Vector3 (scale, scale, scale);
+		// Lerp clamps, so the glow ends exactly at rest; the next touch grows from there again.
+		if (scale <= minGlowScale) {
 			curMaxGlowScale = minGlowScale;
 		}
 	}

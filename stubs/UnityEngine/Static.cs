@@ -154,7 +154,7 @@ public class WWW
 
     public WWW(string url)
     {
-        if (url.StartsWith("file://")) Fetch(() => File.ReadAllBytes(url.Substring(7)));
+        if (url.StartsWith("file://")) Fetch(() => File.ReadAllBytes(new Uri(url).LocalPath)); // a query (?t=...) is not part of the path
         else System.Threading.Tasks.Task.Run(() => Fetch(() => _http.GetByteArrayAsync(url).Result));
     }
 
