@@ -51,7 +51,6 @@ public static class PlayerPrefs
     public static bool HasKey(string key) => _prefs.ContainsKey(key);
     public static void DeleteKey(string key) => _prefs.Remove(key);
     public static void DeleteAll() => _prefs.Clear();
-    public static void Save() { } // kept in memory: nothing to write
 }
 
 public class TextAsset : Object
