@@ -21,11 +21,12 @@ public static class Program
         UnityPlayer.Frame();
         Console.WriteLine("Level " + Application.loadedLevel + " (loading screen)");
         SplashScreenScript splash = Object.FindObjectOfType<SplashScreenScript>();
+        string tip = "";
         for (int i = 0; i < 300 && Application.loadedLevel == 1; i++)
         {
             UnityPlayer.Frame();
-            if (splash != null)
-                Console.WriteLine("  tip: " + splash.LoadingText.text);
+            if (Application.loadedLevel == 1 && splash.LoadingText.text != tip)
+                Console.WriteLine("  tip: " + (tip = splash.LoadingText.text));
         }
         UnityPlayer.Frame();
         Console.WriteLine("Level " + Application.loadedLevel + " (game), store items: " + Accessor.StoreScript.itemInfoList.Count
