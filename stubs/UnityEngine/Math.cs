@@ -11,7 +11,6 @@ public struct Vector3(float x, float y, float z)
     public static Vector3 one => new(1, 1, 1);
     public static Vector3 up => new(0, 1, 0);
     public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-    public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
@@ -45,7 +44,6 @@ public struct Color(float r, float g, float b, float a = 1)
 
     public static Color white => new(1, 1, 1);
     public static Color black => new(0, 0, 0);
-    public static Color clear => new(0, 0, 0, 0);
     public static bool operator ==(Color x, Color y) => new Vector3(x.r - y.r, x.g - y.g, x.b - y.b).magnitude < 1e-5f && Math.Abs(x.a - y.a) < 1e-5f;
 
     public static Color Lerp(Color x, Color y, float t)
@@ -83,7 +81,6 @@ public static class Mathf
     public static float Max(float a, float b) => Math.Max(a, b);
     public static int Abs(int f) => Math.Abs(f);
     public static float Abs(float f) => Math.Abs(f);
-    public static float Sign(float f) => f >= 0 ? 1 : -1;
     public static float Sin(float f) => MathF.Sin(f);
     public static float Cos(float f) => MathF.Cos(f);
     public static float Round(float f) => MathF.Round(f);
@@ -91,7 +88,6 @@ public static class Mathf
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
     public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
     public static float Clamp01(float value) => Clamp(value, 0f, 1f);
-    public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-44f);
 }
 
 public static class Random

@@ -94,13 +94,6 @@ public class Object
         return _fields[type] = l.ToArray();
     }
 
-    // Inside a frame the object goes at the end of the frame, as in Unity.
-    public static void Destroy(Object obj)
-    {
-        if (UnityPlayer.inFrame) UnityPlayer.doomed.Add(obj);
-        else DestroyNow(obj);
-    }
-
     internal static void DestroyNow(Object obj)
     {
         if (obj == null) return;

@@ -23,11 +23,9 @@ public static class Time
 
 public static class Input
 {
-    internal static int phase; // 1: button 0 went down this frame, 2: it went up
+    internal static int phase; // 1: button 0 went down this frame
     public static Vector3 mousePosition { get; internal set; }
     public static bool GetMouseButtonDown(int button) => button == 0 && phase == 1;
-    public static bool GetMouseButton(int button) => button == 0 && phase == 1;
-    public static bool GetMouseButtonUp(int button) => button == 0 && phase == 2;
 }
 
 public static class Debug
@@ -43,13 +41,10 @@ public static class PlayerPrefs
     static readonly Dictionary<string, object> _prefs = new();
 
     public static int GetInt(string key, int defaultValue = 0) => _prefs.GetValueOrDefault(key) is int v ? v : defaultValue;
-    public static float GetFloat(string key, float defaultValue = 0) => _prefs.GetValueOrDefault(key) is float v ? v : defaultValue;
     public static string GetString(string key, string defaultValue = "") => _prefs.GetValueOrDefault(key) as string ?? defaultValue;
     public static void SetInt(string key, int value) => _prefs[key] = value;
-    public static void SetFloat(string key, float value) => _prefs[key] = value;
     public static void SetString(string key, string value) => _prefs[key] = value;
     public static bool HasKey(string key) => _prefs.ContainsKey(key);
-    public static void DeleteKey(string key) => _prefs.Remove(key);
     public static void DeleteAll() => _prefs.Clear();
 }
 

@@ -14,7 +14,6 @@ public static class UnityPlayer
 
     internal static readonly List<GameObject> objects = new();
     internal static readonly List<Component> comps = new();
-    internal static readonly List<Object> doomed = new();
     internal static readonly List<AsyncOperation> loads = new();
     internal static readonly Dictionary<string, GameObject> prefabs = new();
     static readonly List<Coroutine> _routines = new();
@@ -59,9 +58,7 @@ public static class UnityPlayer
         foreach (var op in loads.ToList())
             if ((op.progress = Math.Min(0.9f, ++op.frames / 10f)) >= 0.9f && op.allowSceneActivation && loads.Remove(op)) pending = op;
         time += dt;
-        foreach (var o in doomed.ToList()) Object.DestroyNow(o);
-        doomed.Clear();
-        Input.phase = Input.phase == 1 ? 2 : 0;
+        Input.phase = 0;
         inFrame = false;
         if (pending is not { } p) return;
         pending = null;
@@ -89,7 +86,6 @@ public static class UnityPlayer
         _routines.Clear();
         _scenes.Clear();
         prefabs.Clear();
-        doomed.Clear();
         loads.Clear();
         _touching.Clear();
         PlayerPrefs.DeleteAll();
