@@ -7,5 +7,4 @@ public class tk2dBaseSprite : MonoBehaviour
     [field: SerializeField] public Color color { get; set; } = Color.white;
     [field: SerializeField] public Vector3 scale { get; set; } = Vector3.one;
     [field: SerializeField] public int spriteId { get; set; }
-    [field: SerializeField] public tk2dSpriteCollectionData Collection { get; set; }
 }
