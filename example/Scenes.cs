@@ -13,6 +13,9 @@ public static class Scenes
 {
     public static void Register()
     {
+        // The project's physics settings: the rock's parts, once moved off layer 20's way, no longer touch the boss.
+        Physics.IgnoreLayerCollision(20, 26);
+        Physics.IgnoreLayerCollision(20, 27);
         UnityPlayer.RegisterScene(0, () => Obj("Intro").AddComponent<IntroVideoScript>());
         UnityPlayer.RegisterScene(1, BuildLoading);
         // Build index 3 is the high-quality copy of the game scene, 4 the other one.
@@ -297,6 +300,7 @@ public static class Scenes
         GameObject rockCollider = Obj("RockCollider", rock);
         rockCollider.AddComponent<BoxCollider>().isTrigger = true;
         FallingRockColliderScript rockScript = rockCollider.AddComponent<FallingRockColliderScript>();
+        rockScript.rockParts.Add(rockCollider);
         rockScript.rockParts.Add(Obj("RockPartA", rock));
         rockScript.rockParts.Add(Obj("RockPartB", rock));
 

@@ -43,8 +43,8 @@ public class BonusManager : MonoBehaviour
 	public void DeactivateBonusBubble (Bonus bonus, ScoreActionEnum action)
 	{
 		bool isCollected = action == ScoreActionEnum.CollectedBonus;
-		// Only the bonus is passed: of two bubbles carrying it, the one whose collected flag fits the action is taken.
-		BonusBubbleScript bubble = _flyingBubbles.Where (val => val.bonus == bonus).OrderBy (val => val.collected != isCollected).FirstOrDefault ();
+		// Only the bonus is passed: of the bubbles carrying it, the collected one, or the missed one that has left the screen.
+		BonusBubbleScript bubble = _flyingBubbles.FirstOrDefault (val => val.bonus == bonus && (isCollected ? val.collected : val.HasLeftBounds ()));
 		if (bubble == null)
 			return;
 		_flyingBubbles.Remove (bubble);

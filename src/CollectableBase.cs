@@ -74,10 +74,16 @@ public class CollectableBase : MonoBehaviour, ICollectable
 		rigidbody.drag = damping;
 	}
 
-	// Missed once the top of its renderer is below the bottom of the view, unless it was collected first.
+	// The top of its renderer is below the bottom of the view.
+	public bool HasLeftBounds ()
+	{
+		return transformRenderer.bounds.max.y < Camera.main.ScreenToWorldPoint (Vector3.zero).y;
+	}
+
+	// Missed once it has left the view, unless it was collected first.
 	protected IEnumerator WaitForLeaveBounds ()
 	{
-		while (!collected && transformRenderer.bounds.max.y >= Camera.main.ScreenToWorldPoint (Vector3.zero).y)
+		while (!collected && !HasLeftBounds ())
 			yield return null;
 		if (!collected)
 			Missed ();

@@ -10,10 +10,11 @@ public class EnemyManager : MonoBehaviour
 	public int waveCount;
 	public bool isBossWave;
 
-	// The enemies the waves can send: those the player owns.
+	// The enemies the waves can send: those the player owns that live on the current map (every one of the map's
+	// enemies, whatever the kills that unlock it).
 	public void SetAvailableEnemiesForCurMap ()
 	{
-		availableEnemies = Accessor.UserScript.ownedMonomonsList.ToList ();
+		availableEnemies = Accessor.UserScript.ownedMonomonsList.Intersect (EnemyXMLParser.GetUnlockedEnemyNameList (int.MaxValue, Accessor.MapManagerScript.curMap)).ToList ();
 	}
 
 	public void NewWave (bool isBossWave)

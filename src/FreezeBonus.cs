@@ -225,6 +225,9 @@ public class FreezeBonus : Bonus
 		// isActive is cleared so the recursive StartBonusMode takes the fresh-start branch.
 		StopAllCoroutines ();
 		isActive = false;
+		// The new strip freezes afresh: the enemies the last one froze are thawed first.
+		foreach (var frozenEnemy in frozenEnemies)
+			UnfreezeEnemy (frozenEnemy);
 		StartBonusMode ();
 	}
 

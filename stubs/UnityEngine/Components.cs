@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine;
 
-// bounds: centre = transform position + offset, size as the host set it.
+// bounds, in world space: centre = transform position + offset, size as the host set it times the transform's scale.
 public class Renderer : Component
 {
     public bool enabled = true;
@@ -12,8 +12,13 @@ public class Renderer : Component
 
     public Bounds bounds
     {
-        get => new Bounds(transform.position + _offset, _size);
-        set { _offset = value.center - transform.position; _size = value.size; }
+        get { return new Bounds(transform.position + _offset, Vector3.Scale(_size, transform.localScale)); }
+        set
+        {
+            Vector3 scale = transform.localScale;
+            _offset = value.center - transform.position;
+            _size = new Vector3(value.size.x / scale.x, value.size.y / scale.y, value.size.z / scale.z);
+        }
     }
 }
 
@@ -34,9 +39,16 @@ public class LineRenderer : Renderer
     }
 }
 
+// The layer-collision matrix: pairs of layers that never touch.
 public static class Physics
 {
     public static Vector3 gravity = new(0, -9.81f, 0);
+    internal static readonly bool[,] ignoredLayers = new bool[32, 32];
+
+    public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+    {
+        ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore;
+    }
 }
 
 public class Rigidbody : Component
@@ -44,7 +56,7 @@ public class Rigidbody : Component
     public Vector3 velocity, angularVelocity;
     public float drag, mass = 1;
     public bool useGravity = true, isKinematic;
-    Vector3 _force;
+    internal Vector3 _force;
     bool _sleeping;
 
     public void AddForce(Vector3 force) { _force += force; _sleeping = false; }
@@ -72,7 +84,7 @@ public class Collider : Component
 public class BoxCollider : Collider
 {
     public Vector3 size = Vector3.one;
-    public override Bounds bounds => new(transform.position, size);
+    public override Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(size, transform.localScale)); } }
 }
 
 public enum WrapMode { Default = 0, Once = 1, Loop = 2 }

@@ -12,6 +12,7 @@ public struct Vector3(float x, float y, float z)
     public static Vector3 up => new(0, 1, 0);
     public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+    public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
     public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)

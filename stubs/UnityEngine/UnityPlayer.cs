@@ -113,7 +113,11 @@ public static class UnityPlayer
     {
         bool now = go.activeInHierarchy;
         if (was && !now)
+        {
             foreach (var b in go.GetComponentsInChildren<MonoBehaviour>(true)) StopRoutines(b, null);
+            // A body switched off loses the forces not yet applied.
+            foreach (var r in go.GetComponentsInChildren<Rigidbody>(true)) r._force = Vector3.zero;
+        }
         if (!was && now && !building) AwakeAll(go.GetComponentsInChildren<MonoBehaviour>(true));
     }
 
@@ -150,7 +154,8 @@ public static class UnityPlayer
             for (int j = i + 1; j < cols.Count; j++)
             {
                 Collider a = cols[i], b = cols[j];
-                if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !a.bounds.Intersects(b.bounds)) continue;
+                if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || Physics.ignoredLayers[a.gameObject.layer, b.gameObject.layer]
+                    || !a.bounds.Intersects(b.bounds)) continue;
                 now.Add((a, b));
                 if (_touching.Contains((a, b))) continue;
                 SendAll(a.gameObject, b);

@@ -168,6 +168,13 @@ public class UITests : World
         UnityPlayer.Run(1);
         Assert.Equal(1f, UI.GetUIElement(UIElementEnum.GCButton).glowScript.transform.localScale.x);
         Assert.Equal(1.2f, GlowAfterPress(UIElementEnum.GCButton), 1);
+
+        // Scaled to half size, the button is pressed only on its visible shape.
+        UIElement button = UI.GetUIElement(UIElementEnum.GCButton);
+        button.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        UnityPlayer.Run(1.5f);
+        PressAt(button.transform.position + new Vector3(0.35f, 0, 0));
+        Assert.Equal(1f, button.glowScript.transform.localScale.x);
     }
 
     [Fact]
