@@ -1,5 +1,4 @@
 public enum CollectableTypeEnum
 {
-	Bonus,
-	Spark
+	Bonus
 }

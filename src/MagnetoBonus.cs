@@ -31,7 +31,6 @@ public class MagnetoBonus : Bonus
 		}
 		isActive = true;
 		UseBonus ();
-		SetShaker ();
 		StartCoroutine (Pull ());
 	}
 
@@ -52,12 +51,8 @@ public class MagnetoBonus : Bonus
 		}
 	}
 
-	// A short light shake as the pull starts.
 	public override void SetShaker ()
 	{
-		Accessor.ShakerScript.isShakeActive = true;
-		Accessor.ShakerScript.InitShakerVars (Vector3.zero, new Vector3 (1f, 0f, 0f), 0.01f, 0f, 0.05f, 1);
-		Accessor.ShakerScript.StartControlAmount (0.3f, ShakerScript.Change.Decrease);
 	}
 
 	private IEnumerator Pull ()

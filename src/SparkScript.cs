@@ -3,12 +3,6 @@ using UnityEngine;
 // A pooled spark of the SpawnSparkScript it is parented to: collected by a press or a magnet, or missed.
 public class SparkScript : CollectableBase
 {
-	protected override void Awake ()
-	{
-		base.Awake ();
-		collectableType = CollectableTypeEnum.Spark;
-	}
-
 	public void ActivateSpark (Vector3 parentPos, bool isSparkCertain, Vector3 prevPos, Vector3 prevForce)
 	{
 		Vector3 force = GetExplodeForce ();

@@ -5,11 +5,9 @@ using UnityEngine;
 public class StageManager : MonoBehaviour
 {
 	public StageTypeEnum curStageType;
-	public StageTypeEnum prevStageType;
 
 	public void ProceedToNextStage ()
 	{
-		prevStageType = curStageType;
 		curStageType = curStageType == StageTypeEnum.SurvivalStage ? StageTypeEnum.BonusStage : StageTypeEnum.SurvivalStage;
 	}
 }

@@ -57,18 +57,7 @@ public class TaskState
         // run keeps a wrapper left over from a stopped run from stepping a restarted one.
         while (_running && run == _runCount)
         {
-            bool hasMore;
-            try
-            {
-                hasMore = _routine.MoveNext();
-            }
-            catch
-            {
-                _running = false;
-                throw;
-            }
-
-            if (!hasMore)
+            if (!_routine.MoveNext())
             {
                 _running = false;
                 yield break;

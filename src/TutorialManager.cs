@@ -5,13 +5,11 @@ public class TutorialManager : MonoBehaviour
 {
 	public bool isBonusTutorialRestarted;
 	public Vector3 bonusTutorialPos;
-	public int bonusTutorialStep;
 
-	// The tutorial bubble was missed: the tutorial goes back to its first step, for a bubble thrown from pos.
+	// The tutorial bubble was missed: the tutorial starts again, for a bubble thrown from pos.
 	public void RestartBonusTutorial (bool isRestarted, Vector3 pos)
 	{
 		isBonusTutorialRestarted = isRestarted;
 		bonusTutorialPos = pos;
-		bonusTutorialStep = 0;
 	}
 }

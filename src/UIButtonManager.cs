@@ -22,7 +22,7 @@ public class UIButtonManager : MonoBehaviour
         List<UIElement> glowing = CurSmallButtons.Values.Concat(CurBigButtons.Values)
             .Where(button => button.glowScript != null && button.glowScript.enabled).ToList();
 
-        if (Input.GetMouseButtonDown(0) && Camera.main != null)
+        if (Input.GetMouseButtonDown(0))
         {
             Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             foreach (var button in glowing)
