@@ -34,7 +34,7 @@ public static class Scenes
     {
         GameObject camera = Obj("Main Camera", null, 0, 0, "MainCamera");
         camera.transform.position = new Vector3(0, 0, -10);
-        camera.AddComponent<Camera>().orthographic = true;
+        camera.AddComponent<Camera>();
         camera.AddComponent<ShakerScript>();
         camera.AddComponent<CalculateCameraFrustumScript>();
         Obj("BonusSparkSpawnPoint", null, 0, 5.5f);
