@@ -9,7 +9,6 @@ public struct Vector3(float x, float y, float z)
 
     public static Vector3 zero => new(0, 0, 0);
     public static Vector3 one => new(1, 1, 1);
-    public static Vector3 up => new(0, 1, 0);
     public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
@@ -24,18 +23,15 @@ public struct Vector3(float x, float y, float z)
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-    public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 }
 
 public struct Quaternion
 {
-    public float x, y, z, w;
+    public float w;
     public static Quaternion identity => new() { w = 1 };
 }
 
@@ -44,14 +40,7 @@ public struct Color(float r, float g, float b, float a = 1)
     public float r = r, g = g, b = b, a = a;
 
     public static Color white => new(1, 1, 1);
-    public static Color black => new(0, 0, 0);
     public static bool operator ==(Color x, Color y) => new Vector3(x.r - y.r, x.g - y.g, x.b - y.b).magnitude < 1e-5f && Math.Abs(x.a - y.a) < 1e-5f;
-
-    public static Color Lerp(Color x, Color y, float t)
-    {
-        t = Mathf.Clamp01(t);
-        return new(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-    }
     public static bool operator !=(Color x, Color y) => !(x == y);
 }
 
@@ -80,23 +69,19 @@ public static class Mathf
     public static float Min(float a, float b) => Math.Min(a, b);
     public static int Max(int a, int b) => Math.Max(a, b);
     public static float Max(float a, float b) => Math.Max(a, b);
-    public static int Abs(int f) => Math.Abs(f);
     public static float Abs(float f) => Math.Abs(f);
     public static float Sin(float f) => MathF.Sin(f);
     public static float Cos(float f) => MathF.Cos(f);
-    public static float Round(float f) => MathF.Round(f);
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-    public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
     public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 }
 
 public static class Random
 {
     static System.Random _rng = new();
-    static int _seed;
 
-    public static int seed { get => _seed; set => _rng = new(_seed = value); }
+    public static int seed { set => _rng = new(value); }
     public static float value => (float)_rng.NextDouble();
     public static float Range(float min, float max) => min + (max - min) * value;
     public static int Range(int min, int max) => max > min ? _rng.Next(min, max) : min;
