@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (the game's engine, not available here): Object, cloning, finding, destroying.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -27,17 +26,15 @@ public class Object
     }
     public static bool operator !=(Object a, Object b) => !(a == b);
 
-    public static Object Instantiate(Object original) => Clone(original, null);
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position);
 
-    static Object Clone(Object original, Vector3? position)
+    static Object Clone(Object original, Vector3 position)
     {
-        if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
         var src = Go(original);
         var map = new Dictionary<Object, Object>();
         var root = CloneTree(src, map);
         root.name = src.name + "(Clone)";
-        root.transform.localPosition = position ?? src.transform.position;
+        root.transform.localPosition = position;
         foreach (var (from, to) in map)
             if (from is Component && !(from is Transform))
             {
@@ -63,22 +60,10 @@ public class Object
         return go;
     }
 
-    // As the serializer copies: references into the cloned tree remapped; lists, arrays, dictionaries copied.
+    // As the serializer copies: references into the cloned tree remapped.
     static object CopyValue(object v, Dictionary<Object, Object> map)
     {
         if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
-        if (v is Array || v is IList && v.GetType().IsGenericType)
-        {
-            var n = v is Array a ? (IList)a.Clone() : (IList)Activator.CreateInstance(v.GetType(), v);
-            for (int i = 0; i < n.Count; i++) n[i] = CopyValue(n[i], map);
-            return n;
-        }
-        if (v is IDictionary d)
-        {
-            var n = (IDictionary)Activator.CreateInstance(v.GetType());
-            foreach (DictionaryEntry e in d) n[e.Key] = CopyValue(e.Value, map);
-            return n;
-        }
         return v;
     }
 
@@ -97,16 +82,8 @@ public class Object
     internal static void DestroyNow(Object obj)
     {
         if (obj == null) return;
-        if (obj is Component c && c is not Transform)
-        {
-            c.Kill();
-            c.gameObject.components.Remove(c);
-        }
-        else
-        {
-            Go(obj).transform.Link(null);
-            Go(obj).Kill();
-        }
+        Go(obj).transform.Link(null);
+        Go(obj).Kill();
     }
 
     static GameObject Go(Object o) => o as GameObject ?? ((Component)o).gameObject;
