@@ -27,7 +27,6 @@ public sealed class GameObject : Object
     public Renderer renderer => GetComponent<Renderer>();
     public Rigidbody rigidbody => GetComponent<Rigidbody>();
     public Animation animation => GetComponent<Animation>();
-    public Collider collider => GetComponent<Collider>();
     public bool CompareTag(string tag) => this.tag == tag;
     public static GameObject Find(string name) => UnityPlayer.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
@@ -84,11 +83,9 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
     public override string name { get => gameObject.name; set => gameObject.name = value; }
-    public string tag { get => gameObject.tag; set => gameObject.tag = value; }
     public Renderer renderer => gameObject.renderer;
     public Rigidbody rigidbody => gameObject.rigidbody;
     public Animation animation => gameObject.animation;
-    public Collider collider => gameObject.collider;
     internal bool Alive => !destroyed && gameObject.activeInHierarchy;
 
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
@@ -141,13 +138,7 @@ public sealed class Transform : Component
     public Transform GetChild(int index) => children[index];
     public Transform FindChild(string name) => Find(name);
 
-    public Transform Find(string name)
-    {
-        var t = this;
-        foreach (var part in name.Split('/'))
-            if ((t = t.children.FirstOrDefault(c => c.name == part)) == null) break;
-        return t;
-    }
+    public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
 
     internal void Link(Transform p)
     {
