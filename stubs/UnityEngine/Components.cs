@@ -54,22 +54,18 @@ public static class Physics
 public class Rigidbody : Component
 {
     public Vector3 velocity, angularVelocity;
-    public float drag, mass = 1;
-    public bool useGravity = true, isKinematic;
+    public float drag;
     internal Vector3 _force;
-    bool _sleeping;
 
-    public void AddForce(Vector3 force) { _force += force; _sleeping = false; }
-    public void WakeUp() => _sleeping = false;
-    public void Sleep() => _sleeping = true;
+    public void AddForce(Vector3 force) => _force += force;
+    public void WakeUp() { } // the stand-in's bodies never sleep
 
     internal void Step(float dt)
     {
         var force = _force;
         _force = Vector3.zero;
-        if (isKinematic || _sleeping) return;
-        velocity += force / mass * dt;
-        if (useGravity) velocity += Physics.gravity * dt;
+        velocity += force * dt;
+        velocity += Physics.gravity * dt;
         velocity *= Mathf.Max(0, 1 - drag * dt);
         transform.position += velocity * dt;
     }
@@ -87,7 +83,7 @@ public class BoxCollider : Collider
     public override Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(size, transform.localScale)); } }
 }
 
-public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+public enum WrapMode { Loop = 2 }
 
 public class AnimationClip : Object
 {
@@ -124,27 +120,21 @@ public class Animation : Behaviour
     }
 }
 
-public class AudioClip : Object { }
-
 public class AudioSource : Behaviour
 {
-    public AudioClip clip;
     public bool isPlaying { get; private set; }
     public void Play() => isPlaying = true;
-    public void Stop() => isPlaying = false;
 }
 
 public class ParticleSystem : Component
 {
     public bool isPlaying { get; private set; }
     public void Play() => isPlaying = true;
-    public void Stop() => isPlaying = false;
 }
 
 // Orthographic view centred on the camera: orthographicSize is half the view height in world units.
 public class Camera : Behaviour
 {
-    public bool orthographic;
     public float orthographicSize = 5;
     public float aspect => (float)Screen.width / Screen.height;
     public static Camera main => UnityPlayer.comps.OfType<Camera>().FirstOrDefault(c => c.enabled && c.Alive && c.CompareTag("MainCamera"));
