@@ -16,9 +16,8 @@ public static class Screen
 
 public static class Time
 {
-    public static float fixedDeltaTime = 0.02f, timeScale = 1;
-    public static float deltaTime => UnityPlayer.FrameTime * timeScale;
-    public static float time => (float)UnityPlayer.time;
+    public static float fixedDeltaTime = 0.02f;
+    public static float deltaTime => UnityPlayer.FrameTime;
 }
 
 public static class Input

@@ -89,7 +89,7 @@ public static class UnityPlayer
         loads.Clear();
         _touching.Clear();
         PlayerPrefs.DeleteAll();
-        (Input.phase, Input.mousePosition, Application.loadedLevel, pending, time, frame, Time.timeScale, inFrame) = (0, Vector3.zero, -1, null, 0, 0, 1, false);
+        (Input.phase, Input.mousePosition, Application.loadedLevel, pending, time, frame, inFrame) = (0, Vector3.zero, -1, null, 0, 0, false);
     }
 
     // Destroys each root not kept by DontDestroyOnLoad, builds the scene with Awakes held back, then awakes in creation order.
