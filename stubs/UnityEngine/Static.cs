@@ -84,13 +84,7 @@ public static class Resources
         typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : type.IsInstanceOfType(prefab) ? prefab : null;
 }
 
-public enum SystemLanguage
-{
-    Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-    Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-    Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-    Ukrainian, Vietnamese, Unknown
-}
+public enum SystemLanguage { English }
 
 public static class Application
 {
@@ -101,7 +95,7 @@ public static class Application
     public static string persistentDataPath { get; internal set; } = Directory.CreateDirectory(Path.Combine(_root, "Persistent")).FullName;
     public static int loadedLevel { get; internal set; } = -1;
 
-    // From the machine's culture ("Turkish (Türkiye)" gives Turkish); English when unknown.
+    // From the machine's culture ("English (United States)" gives English); English when unknown.
     public static SystemLanguage systemLanguage =>
         Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0], out SystemLanguage l) ? l : SystemLanguage.English;
 
