@@ -155,4 +155,4 @@ public class WWW
 
 public class TouchScreenKeyboard { }
 
-public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+public enum TextAnchor { MiddleLeft, MiddleCenter, MiddleRight }

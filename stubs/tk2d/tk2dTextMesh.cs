@@ -18,8 +18,6 @@ public class tk2dTextMesh : MonoBehaviour
         Vector3 centre = transform.position;
         if (a.EndsWith("Left")) centre.x += size.x / 2f;
         else if (a.EndsWith("Right")) centre.x -= size.x / 2f;
-        if (a.StartsWith("Upper")) centre.y -= size.y / 2f;
-        else if (a.StartsWith("Lower")) centre.y += size.y / 2f;
         renderer.bounds = new Bounds(centre, size);
     }
 }
