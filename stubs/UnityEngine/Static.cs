@@ -77,7 +77,7 @@ public static class Resources
     public static AsyncOperation UnloadUnusedAssets()
     {
         GC.Collect();
-        return new AsyncOperation { isDone = true, progress = 1 };
+        return new AsyncOperation { progress = 1 };
     }
 
     static Object As(GameObject prefab, Type type) =>
@@ -124,7 +124,6 @@ public class AsyncOperation : YieldInstruction
 {
     internal int level, frames;
     public float progress { get; internal set; }
-    public bool isDone { get; internal set; }
     public bool allowSceneActivation = true;
 }
 

@@ -63,7 +63,6 @@ public static class UnityPlayer
         if (pending is not { } p) return;
         pending = null;
         Load(p.level);
-        p.isDone = true;
         p.progress = 1;
     }
 
@@ -197,7 +196,6 @@ public static class UnityPlayer
         WaitForSeconds => time >= c.resumeAt - 1e-6,
         Coroutine k => k.finished,
         WWW w => w.isDone,
-        AsyncOperation a => a.isDone,
         _ => true
     };
 
