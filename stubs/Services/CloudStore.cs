@@ -6,10 +6,9 @@ public static class CloudStore
     public static bool isAvailable;
     public static Dictionary<string, object> values = new Dictionary<string, object>();
 
-    // An unavailable store takes nothing.
+    // PlayerPrefsManager asks isAvailable before it calls Set.
     public static void Set(string key, object value)
     {
-        if (isAvailable)
-            values[key] = value;
+        values[key] = value;
     }
 }
