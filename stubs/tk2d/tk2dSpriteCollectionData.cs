@@ -9,6 +9,6 @@ public class tk2dSpriteCollectionData : MonoBehaviour
     // The sprite id is the name's index in the collection; -1 when it has no such sprite.
     public int GetSpriteIdByName(string name)
     {
-        return spriteNames == null ? -1 : Array.IndexOf(spriteNames, name);
+        return Array.IndexOf(spriteNames, name);
     }
 }
