@@ -1,42 +1,48 @@
 // Stand-in for the Unity engine (the game's engine, not available here): MonoBehaviour and coroutines.
 using System.Collections;
 
-namespace UnityEngine;
-
-public class MonoBehaviour : Behaviour
+namespace UnityEngine
 {
-    internal bool awoken, started;
-
-    public Coroutine StartCoroutine(IEnumerator routine) => UnityPlayer.StartRoutine(this, routine, null);
-
-    // Finds the method by name, private ones too.
-    public Coroutine StartCoroutine(string methodName)
+    public class MonoBehaviour : Behaviour
     {
-        var m = UnityPlayer.Method(GetType(), methodName, 0);
-        if (m != null) return UnityPlayer.StartRoutine(this, (IEnumerator)m.Invoke(this, null), methodName);
-        Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-        return null;
+        internal bool awoken, started;
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return UnityPlayer.StartRoutine(this, routine, null); }
+
+        // Finds the method by name, private ones too.
+        public Coroutine StartCoroutine(string methodName)
+        {
+            var m = UnityPlayer.Method(GetType(), methodName, 0);
+            if (m != null) return UnityPlayer.StartRoutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+            return null;
+        }
+
+        public void StopCoroutine(string methodName) { UnityPlayer.StopRoutines(this, methodName); }
+        public void StopAllCoroutines() { UnityPlayer.StopRoutines(this, null); }
     }
 
-    public void StopCoroutine(string methodName) => UnityPlayer.StopRoutines(this, methodName);
-    public void StopAllCoroutines() => UnityPlayer.StopRoutines(this, null);
-}
+    public class YieldInstruction { }
 
-public class YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
 
-public sealed class WaitForSeconds(float seconds) : YieldInstruction
-{
-    internal readonly float seconds = seconds;
-}
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
 
-public sealed class Coroutine : YieldInstruction
-{
-    internal MonoBehaviour owner;
-    internal IEnumerator routine;
-    internal string name;
-    internal object wait;
-    internal double resumeAt;
-    internal int frame;
-    internal bool finished, stopped;
-    internal Coroutine waiter;
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator routine;
+        internal string name;
+        internal object wait;
+        internal double resumeAt;
+        internal int frame;
+        internal bool finished, stopped;
+        internal Coroutine waiter;
+    }
 }
