@@ -4,7 +4,11 @@ using UnityEngine;
 [RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
-    [field: SerializeField] public Color color { get; set; } = Color.white;
-    [field: SerializeField] public Vector3 scale { get; set; } = Vector3.one;
-    [field: SerializeField] public int spriteId { get; set; }
+    [SerializeField] Color _color = Color.white;
+    [SerializeField] Vector3 _scale = Vector3.one;
+    [SerializeField] int _spriteId;
+
+    public Color color { get { return _color; } set { _color = value; } }
+    public Vector3 scale { get { return _scale; } set { _scale = value; } }
+    public int spriteId { get { return _spriteId; } set { _spriteId = value; } }
 }

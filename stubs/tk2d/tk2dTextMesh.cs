@@ -4,10 +4,15 @@ using UnityEngine;
 [RequireComponent(typeof(MeshRenderer))]
 public class tk2dTextMesh : MonoBehaviour
 {
-    [field: SerializeField] public string text { get; set; } = "";
-    [field: SerializeField] public Color color { get; set; } = Color.white;
-    [field: SerializeField] public Vector3 scale { get; set; } = Vector3.one;
-    [field: SerializeField] public TextAnchor anchor { get; set; } = TextAnchor.MiddleCenter;
+    [SerializeField] string _text = "";
+    [SerializeField] Color _color = Color.white;
+    [SerializeField] Vector3 _scale = Vector3.one;
+    [SerializeField] TextAnchor _anchor = TextAnchor.MiddleCenter;
+
+    public string text { get { return _text; } set { _text = value; } }
+    public Color color { get { return _color; } set { _color = value; } }
+    public Vector3 scale { get { return _scale; } set { _scale = value; } }
+    public TextAnchor anchor { get { return _anchor; } set { _anchor = value; } }
 
     // One unit per character wide and one unit high, times the scale; the anchor says which
     // point of the box sits at the transform (Left: the box starts there, Right: it ends there).
