@@ -38,9 +38,8 @@ public class SpawnSparkScript : MonoBehaviour
 	{
 		int _sparkAmount = CalcSparkAmount ();
 		
-		// The random amount is capped by the free pool, but a certain spawn replaces it uncapped,
-		// so an amount above the free count would index past the end of the list.
-		int _amount = Mathf.Min (_sparkAmount, deactivatedSparkList.Count);
+		// The random amount, or a certain spawn's, is capped by the free pool.
+		int _amount = _sparkAmount;
 		if (isSparkCertain) {
 			if (amount != -1) {
 				_amount = amount;
@@ -48,6 +47,7 @@ public class SpawnSparkScript : MonoBehaviour
 				_amount = 2;
 			}
 		} 
+		_amount = Mathf.Min (_amount, deactivatedSparkList.Count);
 		
 		for (int i = 0; i < _amount; i++) {
 			// Always takes the head of the free list and removes it last, so each pass sees the

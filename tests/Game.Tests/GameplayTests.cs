@@ -64,6 +64,11 @@ public class GameplayTests : World
         Assert.Equal(4, seen.Count);
         spawner.SpawnSpark(LumPos, Vector3.zero, Vector3.zero, true);
         Assert.Equal(2, spawner.activatedSparkList.Count);
+        // A certain spawn above the free pool takes what is left of it.
+        spawner.SpawnSpark(LumPos, Vector3.zero, Vector3.zero, true, 12);
+        Assert.Equal(10, spawner.activatedSparkList.Count);
+        spawner.DeactivateAll();
+        spawner.SpawnSpark(LumPos, Vector3.zero, Vector3.zero, true);
         Assert.Equal(0, Accessor.PlayerScript.sparkAmount);
         // The throws of the sparks taken back in the frame they came out are gone: each follows its new throw.
         UnityPlayer.Frame();
