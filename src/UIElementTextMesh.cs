@@ -125,10 +125,12 @@ public class UIElementTextMesh : UIElement
         else
             pos = TextMeshes[0].renderer.transform.position;
 
-        // Only x is moved; for example, a sprite at x 2 with an offset of 0.5 puts the text anchor
-        // at x 2.5.
+        // Only x is moved: the measured point (edge or pivot) goes to the sprite's x plus the
+        // offset, and the pivot moves with it; for example, a sprite at x 2 with an offset of 0.5
+        // puts that point at x 2.5.
         pos.y = TextMeshes[0].transform.position.y;
-        pos.x = Sprites[0].transform.position.x + _distanceBetweenTextAndSprite.x;
+        pos.z = TextMeshes[0].transform.position.z;
+        pos.x = TextMeshes[0].transform.position.x + Sprites[0].transform.position.x + _distanceBetweenTextAndSprite.x - pos.x;
 
         TextMeshes[0].renderer.transform.position = pos;
     }
@@ -147,9 +149,10 @@ public class UIElementTextMesh : UIElement
             pos = TextMeshes[0].renderer.transform.position;
 
         // This is the inverse of SetDistanceBetweenTextAndSprite: the sprite follows the text, and
-        // y stays as it was.
+        // y and z stay as they were.
         pos.x = pos.x - _distanceBetweenTextAndSprite.x;
         pos.y = Sprites[0].transform.position.y;
+        pos.z = Sprites[0].transform.position.z;
 
         Sprites[0].transform.position = pos;
     }

@@ -20,13 +20,15 @@ public class tk2dAnimationAdapter : MonoBehaviour {
 
         if (sprite != null)
         {
-            // When both components exist, the text mesh color is read last and wins.
+            // When both components exist, the text mesh color and scale are read last and win.
             color = sprite.color;
+            scale = sprite.scale;
         }
 
         if (textMesh != null)
         {
             color = textMesh.color;
+            scale = textMesh.scale;
         }
 	}
 	
