@@ -203,15 +203,16 @@ public class FreezeBonus : Bonus
         
 	public override void StartBonusMode ()
 	{
-		// A running frost restarts with a fresh timer instead of stacking a second one.
+		// A running frost restarts with a fresh timer instead of stacking a second one; the sound
+		// plays once, in the fresh start that the restart runs.
 		if (isActive) {   //Hemen restart et!
 			RestartBonusMode ();
 		} else {
 			isActive = true;
 			StartCoroutine ("WaitForBonusFinish");
 			UseBonus ();
+			Accessor.SoundManagerScript.PlayFreezeSound ();
 		}
-		Accessor.SoundManagerScript.PlayFreezeSound ();
 	}
 	
 	private IEnumerator WaitForBonusFinish ()

@@ -31,9 +31,10 @@ public class StoreXMLLoader : MonoBehaviour
 
 	public IEnumerator LoadStoreXML()
 	{
-		// Only wLocal and wGlobal are awaited; wSaved is checked without a yield of its own.
+		// All three are awaited, so the saved copy is read in full before it is compared.
 		yield return wLocal;
 		yield return wGlobal;
+		yield return wSaved;
 
 		// Order of preference is the download, then the StreamingAssets file, then the built-in
 		// resource. The download is written to persistent storage only when it differs from the

@@ -232,7 +232,7 @@ public class UIElementManager : MonoBehaviour
         {
             // Generic elements such as the star counter or back button belong to no screen list
             // and are added to the current one by hand.
-            _curUIElements.Add(elementEnum, GetUIElement(elementEnum));
+            _curUIElements.Add(elementEnum, UIElements[elementEnum]);
 
             CheckIfButton(GetUIElementKVP(elementEnum), true);
         }

@@ -40,9 +40,12 @@ public class UILeaderboardItem : UIElement
     public void Switch(string newName, string newScore)
     {
         // Stopping the running switch keeps two fade sequences from fighting over the same text
-        // alpha.
+        // alpha; the fades it started run on this element and are stopped with it.
         if (_leaderboardSwitchTask != null && _leaderboardSwitchTask.Running)
+        {
             _leaderboardSwitchTask.Stop();
+            StopAllCoroutines();
+        }
 
         _newName = newName;
         _newScore = newScore;

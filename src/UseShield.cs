@@ -59,13 +59,12 @@ public class UseShield : MonoBehaviour {
 
         while (_isActive)
         {
-            // Uses the fixed step while running once per frame, so one full pulse takes
-            // ShieldAuraSecondsToMax only when frame time matches it.
-            _degree += Time.fixedDeltaTime*360/ShieldAuraSecondsToMax;
+            // Advances by the frame's time, so one full pulse takes ShieldAuraSecondsToMax.
+            _degree += Time.deltaTime*360/ShieldAuraSecondsToMax;
             _degree %= 360;
             shieldRadius = _midShieldRadius + ((MaxShieldRadius - MinShieldRadius) / 2 * Mathf.Sin(Mathf.Deg2Rad * _degree));
             float curAngleStart = _curAngle;
-            for (int i = 0; i < 360 / DegreesPerSegment + 1; i++)
+            for (int i = 0; i < (int)(360 / DegreesPerSegment + 1); i++)
             {
                 tempVector.x = Mathf.Sin(Mathf.Deg2Rad * _curAngle);
                 tempVector.y = Mathf.Cos(Mathf.Deg2Rad * _curAngle);
