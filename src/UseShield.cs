@@ -29,12 +29,12 @@ public class UseShield : MonoBehaviour {
     public void StartShield(float minShieldRadius, float maxShieldRadius, Vector3 refVector)
     {
         InitShield(minShieldRadius, maxShieldRadius);
-        var differenceVector = CalcualteDifferenceVector(refVector);
+        var differenceVector = CalculateDifferenceVector(refVector);
 
         StartCoroutine(CreateShieldAura(differenceVector));
     }
 
-    private Vector3 CalcualteDifferenceVector(Vector3 refVector)
+    private Vector3 CalculateDifferenceVector(Vector3 refVector)
     {
         return _lumBoundsCenter.position - refVector;
     }
