@@ -36,10 +36,9 @@ public class SpawnSparkScript : MonoBehaviour
 
 	public void SpawnSpark (Vector3 parentPos, Vector3 prevPos, Vector3 prevForce, bool isSparkCertain = false, int amount = -1)
 	{
-		int _sparkAmount = CalcSparkAmount ();
+		int _amount = CalcSparkAmount ();
 		
 		// The random amount, or a certain spawn's, is capped by the free pool.
-		int _amount = _sparkAmount;
 		if (isSparkCertain) {
 			if (amount != -1) {
 				_amount = amount;
