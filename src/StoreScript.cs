@@ -153,7 +153,7 @@ public class StoreScript : MonoBehaviour
 			// Title prefab names must start with a single digit and one separator character, as in
 			// "2_colors". The digit picks the section and the first two characters are stripped to
 			// give the category name that items are matched against.
-			StoreSectionEnum numb = (StoreSectionEnum)char.GetNumericValue(titlePrefab.name[0]);
+			StoreSectionEnum section = (StoreSectionEnum)char.GetNumericValue(titlePrefab.name[0]);
 			categoryTitle.name = titlePrefab.name.Remove(0, 2);
 			
 			categoryTitle.transform.position = instantiationPos;
@@ -169,7 +169,7 @@ public class StoreScript : MonoBehaviour
 			// Stored as the container's offset from the title, so moving the container by this
 			// vector brings that section's title to where the container was. Two title prefabs
 			// with the same leading digit make Add throw.
-			sectionStartPos.Add(numb, transform.position - categoryTitle.transform.position);
+			sectionStartPos.Add(section, transform.position - categoryTitle.transform.position);
 
 			instantiationPos.y -= halfTitleHeight;
 			// Matching is by substring, so an item whose category name contains this title's name
@@ -238,8 +238,7 @@ public class StoreScript : MonoBehaviour
 				string description = itemElem.Attribute("description").Value;
 				string dispVar = itemElem.Attribute("display").Value;
 				
-				ItemInfo temp = new ItemInfo(title, dispVar, itemPrice, description, categoryName, categoryType);
-				itemInfoList.Add(temp);
+				itemInfoList.Add(new ItemInfo(title, dispVar, itemPrice, description, categoryName, categoryType));
 			}
 		}
 		
