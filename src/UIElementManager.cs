@@ -211,18 +211,18 @@ public class UIElementManager : MonoBehaviour
     {
         // Looks up only the current screen's set, so an element outside it throws
         // KeyNotFoundException.
-        KeyValuePair<UIElementEnum, UIElement> elementKVP = new KeyValuePair<UIElementEnum, UIElement>(elementEnum, _curUIElements[elementEnum]);
+        UIElement element = _curUIElements[elementEnum];
 
-        elementKVP.Value.gameObject.SetActive(true);
-        elementKVP.Value.isAvailable = true;
+        element.gameObject.SetActive(true);
+        element.isAvailable = true;
     }
 
     public void DeactivateSpecificElement(UIElementEnum elementEnum)
     {
-        KeyValuePair<UIElementEnum, UIElement> elementKVP = new KeyValuePair<UIElementEnum, UIElement>(elementEnum, _curUIElements[elementEnum]);
+        UIElement element = _curUIElements[elementEnum];
 
-        elementKVP.Value.gameObject.SetActive(false);
-        elementKVP.Value.isAvailable = false;
+        element.gameObject.SetActive(false);
+        element.isAvailable = false;
 
     }
 
