@@ -83,8 +83,8 @@ public class UserScript : MonoBehaviour
 
 	void LoadMonomonsStringList()
 	{
-		UnityEngine.Object levelDetails = Resources.Load("CharacterInfo", typeof(TextAsset));
-		XDocument doc = XDocument.Parse(levelDetails.ToString());
+		UnityEngine.Object characterInfo = Resources.Load("CharacterInfo", typeof(TextAsset));
+		XDocument doc = XDocument.Parse(characterInfo.ToString());
 		XmlToStringList(doc);
 		EnemyXMLParser.InitEnemiesFromXML();
 
