@@ -7,7 +7,7 @@ public class BonusBubbleScript : CollectableBase
 
 	public float bonusBubbleZInterval;
 	private float _characterZPos;
-    private tk2dSprite BonusSprites;
+    private tk2dSprite bonusSprite;
     private tk2dSpriteCollectionData spriteData;
     private GameObject bubbleSpriteObject;
     public Bonus bonus;
@@ -23,7 +23,7 @@ public class BonusBubbleScript : CollectableBase
 		bonusBubbleZInterval += _characterZPos;
 
         bubbleSpriteObject = transform.GetChild(0).gameObject;
-        BonusSprites = bubbleSpriteObject.GetComponent<tk2dSprite>();
+        bonusSprite = bubbleSpriteObject.GetComponent<tk2dSprite>();
 		collectableType = CollectableTypeEnum.Bonus;
 		// renderer here is the bubble's own renderer, not the child sprite's.
 		transformRenderer = renderer;
@@ -71,7 +71,7 @@ public class BonusBubbleScript : CollectableBase
     
     private void SetBonusSprite(int spriteId)
     {
-        BonusSprites.spriteId = spriteId;
+        bonusSprite.spriteId = spriteId;
     }
 
     public int GetBonusSpriteID(BonusTypeEnum bonusType)
