@@ -52,11 +52,7 @@ public class UIElement : MonoBehaviour
             tm.SetAlpha(alpha);
 
         foreach (var sprite in Sprites)
-        {
-            Color color = sprite.color;
-            color.a = alpha;
-            sprite.color = color;
-        }
+            Utilities.SetAlpha(sprite, alpha);
     }
 
     public virtual void SetColors(Color color)

@@ -106,7 +106,7 @@ public static class Utilities
             yield return routine.Current;
     }
 
-    private static void SetAlpha(tk2dSprite sprite, float alpha)
+    public static void SetAlpha(tk2dSprite sprite, float alpha)
     {
         Color color = sprite.color;
         color.a = alpha;
